@@ -203,35 +203,25 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the current part mesh, moves the highlight one slot right and shows the new part.
-    /// Setting oneTime makes OnGUI resync PanelIndex to the equipped part.
+    /// Hides the current part mesh, moves one slot right and shows the new part; the OnGUI tiles
+    /// mark the slot.
     /// </summary>
     public void PanelIndexNext()
     {
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = false;
-        // Color takes 0 to 1 floats; values above 1 act as full intensity, so alpha 0 gives a
-        // clear tile.
-        HPanel[PanelIndex].GetComponent<Image>().color = new Color(255, 255, 255, 0);
         PanelIndex++;
-        HPanel[PanelIndex].GetComponent<Image>().color = new Color(0, 140, 70, 255);
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = true;
         PanelBuyName.GetComponent<Text>().text = Modifications[PanelIndex].Name;
         PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(Modifications[PanelIndex].Price);
-        oneTime = true;
     }
 
-    /// <summary>
-    /// Unlike the next step, the previous part's mesh is left enabled here.
-    /// </summary>
     public void PanelIndexPreious()
     {
-        HPanel[PanelIndex].GetComponent<Image>().color = new Color(255, 255, 255, 0);
+        Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = false;
         PanelIndex--;
-        HPanel[PanelIndex].GetComponent<Image>().color = new Color(0, 140, 70, 255);
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = true;
         PanelBuyName.GetComponent<Text>().text = Modifications[PanelIndex].Name;
         PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(Modifications[PanelIndex].Price);
-        oneTime = true;
     }
 
     void Update()

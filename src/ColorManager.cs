@@ -86,6 +86,7 @@ public class ColorManager : MonoBehaviour {
         // Prices are stored as floats and cast to decimal for the purchase.
         if (UserInterface.Buy((decimal)Prices[SELECTEDCOLORNUM]))
         {
+            UserInterface.BuyColor(CameraManager.SelectedCarReference.Name, SELECTEDCOLORNUM);
             UserInterface.SetColor(CameraManager.SelectedCarReference.Name, SELECTEDCOLORNUM);
         }
         else

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using UnityEngine.UI;
 /// <summary>
 /// Keeps the buy and use buttons of engine panels 1 to 3 in step with what is saved for the
 /// selected car.

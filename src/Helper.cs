@@ -69,5 +69,9 @@ public static class Helper
         return test;
 
     }
+    public static Sprite ToSprite(this Texture2D texture)
+    {
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+    }
 
 }
