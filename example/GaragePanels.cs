@@ -55,7 +55,7 @@ namespace Example
                 GameObject use = Button("EnginePropertiesUse" + i, panel, "Use");
                 use.GetComponent<Image>().enabled = false;
                 use.transform.GetChild(0).GetComponent<Text>().enabled = false;
-                Text("EnginePropertiesUsing" + i, panel, "Using");
+                Obj("EnginePropertiesUsing" + i, panel);
             }
         }
     }

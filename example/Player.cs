@@ -31,7 +31,7 @@ namespace Example
         static void RestoreStatics()
         {
             var fields = typeof(UserInterface).Assembly.GetTypes()
-                .Where(t => !(t.Namespace ?? "").StartsWith("UnityEngine") && !t.IsGenericTypeDefinition)
+                .Where(t => t != typeof(Runtime) && !t.IsGenericTypeDefinition)
                 .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Where(f => !f.IsLiteral && !f.IsInitOnly);
             if (statics == null)
@@ -41,7 +41,7 @@ namespace Example
             }
             foreach (var pair in statics)
             {
-                pair.Key.SetValue(null, pair.Value is System.Collections.IList list ? Activator.CreateInstance(list.GetType(), list) : pair.Value);
+                pair.Key.SetValue(null, pair.Value is Array array ? array.Clone() : pair.Value is System.Collections.IList list ? Activator.CreateInstance(list.GetType(), list) : pair.Value);
             }
         }
 
@@ -119,6 +119,10 @@ namespace Example
                     break;
                 case "touch":
                     Input.AddTouch(new Vector2(F(p[1]), F(p[2])));
+                    Runtime.Frame(FrameTime);
+                    break;
+                case "slider" when p[1] == "gui":
+                    GUI.SliderValue = F(p[2]);
                     Runtime.Frame(FrameTime);
                     break;
                 case "slider":

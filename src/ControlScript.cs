@@ -26,13 +26,13 @@ public class ControlScript : MonoBehaviour {
 	private GameObject vehicle;
 	private GameObject newVehicle;
 	private VehicleParent newVehicleScript;
-	private GameObject[] vehicles;
+	public GameObject[] vehicles;
 	
 	public static Vector3 spawnPoint;
 	public static Vector3 spawnRot;
 	private Vector3 spawnPointSet = new Vector3 (0,7,0);
 	public Vector3 spawnRotation = Vector3.forward;
-	private Transform mainCam;
+	public Transform mainCam;
 	public static Transform cam;
 	public static CameraScript camScript;
 	public GameObject title;
@@ -44,7 +44,7 @@ public class ControlScript : MonoBehaviour {
 	public static bool metricUnits;
 	
 	
-	private Transform hud;
+	public Transform hud;
 	public Material[] hudBoostMaterials;
 	private HUDScript hudScript;
 

@@ -26,7 +26,7 @@ public class MobileController : MonoBehaviour
     static Dictionary<string, int> k;
     void Awake()
     {
-
+        PC = pc;
     }
     void Start()
     {

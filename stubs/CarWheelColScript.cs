@@ -20,11 +20,15 @@ public class CarWheelColScript : MonoBehaviour
     public float initialGrip;
     public float initialSideGrip;
 
-    // Recorded on waking, so a popped tire can be fixed back to them.
+    // Recorded on waking, so a popped tire can be fixed back to them; the capsules get their bare-rim sizes.
     void Awake()
     {
         initialRadius = GetComponent<WheelCollider>().radius;
         initialGrip = grip;
         initialSideGrip = sideGrip;
+        WheelEnhance wide = wideCol.GetComponent<WheelEnhance>(), vert = vertCol.GetComponent<WheelEnhance>();
+        wide.poppedRadius = vert.poppedRadius = rimWidth;
+        wide.poppedHeight = poppedRadius * 2;
+        vert.poppedHeight = poppedRadius;
     }
 }

@@ -65,13 +65,14 @@ public class MenuTests : Play
     [Fact]
     public void SavedLanguageWinsOverTurkishSystemLanguage()
     {
-        Application.systemLanguage = SystemLanguage.Turkish;
         try
         {
             Boot("Name");
+            Application.systemLanguage = SystemLanguage.Turkish;
             Do("load Menu", "wait 0.05");
             Assert.Equal("tr", Sprite("Flag"));
             Boot("Name");
+            Application.systemLanguage = SystemLanguage.Turkish;
             PlayerPrefs.SetString("CurrentLanguage", "en");
             Do("load Menu", "wait 0.05");
             Assert.Equal("en", Sprite("Flag"));
