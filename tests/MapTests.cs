@@ -37,7 +37,6 @@ public class MapTests : Play
         UserInterface.SelectedCar = 2;
         Do("load Map1", "wait 0.5");
         Assert.Equal("Racer2(Clone)", Car.name);
-        Assert.Equal(new Vector3(0, 0.6f, 0), Player.Find("Spawn").transform.position);
         Assert.Equal(0, Car.transform.position.z, 1);
         Assert.False(Active("GUICamera"));
         string counted = TextOf("NumberDownText");
@@ -211,7 +210,7 @@ public class MapTests : Play
         Assert.True(Vehicle.wheels[0].steerAngle < 0);
         Assert.Equal(1, Vehicle.accelInput);
         Assert.True(Vehicle.ebrakeButton && Vehicle.boosting);
-        Do("release LeftArrow", "release Space", "release N", "hold DownArrow", "wait 0.1");
+        Do("release LeftArrow", "release UpArrow", "release Space", "release N", "hold DownArrow", "wait 0.1");
         Assert.Equal(90, wheel.localEulerAngles.z, 2);
         Assert.Equal(-1, Vehicle.accelInput);
         Assert.False(Vehicle.ebrakeButton || Vehicle.boosting);

@@ -132,6 +132,8 @@ namespace UnityEngine
             Time.BeginFrame(unscaledDelta);
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
             {
+                // One hidden by an earlier Start of this frame starts when it is shown.
+                if (b.destroyed || !b.isActiveAndEnabled) continue;
                 b.started = true;
                 Call(b, "Start", null);
             }
