@@ -13,6 +13,10 @@ namespace Example
         {
             Languages();
             Vehicles.Hud();
+            // Publishes the statics that the HUD and the wheel scripts read; the map has no demo menu.
+            ControlScript control = Obj("ControlScript").Add<ControlScript>();
+            control.noMenu = control.noHud = true;
+            control.tireMarkObject = Vehicles.TireMark();
             // Long enough for a car at top speed through the whole run.
             BoxCollider ground = Obj("Ground", null, 0, -0.5f, 1900).Add<BoxCollider>();
             ground.size = new Vector3(80, 1, 4000);

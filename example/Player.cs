@@ -173,6 +173,8 @@ namespace Example
             if (g.tag != "Untagged") s.Add("[" + g.tag + "]");
             Vector3 pos = g.transform.position;
             if (pos != Vector3.zero) s.Add("at " + pos);
+            Vector3 rot = g.transform.localEulerAngles;
+            if (rot != Vector3.zero) s.Add("turned " + rot);
             foreach (Component c in g.GetComponents<Component>())
             {
                 switch (c)

@@ -226,6 +226,18 @@ public class MapTests : Play
     }
 
     [Fact]
+    public void TheMapsStaticsLetASkidMarkTheRoadAndTheStuntTextClear()
+    {
+        Boot("Map1");
+        Do("wait 7", "hold UpArrow", "wait 3", "hold Space", "wait 0.5");
+        Assert.NotEmpty(Runtime.AllComponents<TireMarkScript>());
+        Do("release Space", "release UpArrow", "wait 15");
+        Assert.Equal("", Player.Find("stuntScore").GetComponent<TextMesh>().text);
+        Assert.Empty(Runtime.AllComponents<TireMarkScript>());
+        NoExceptions();
+    }
+
+    [Fact]
     public void OnAPhoneTiltSteersTheButtonsDriveAndATouchSendsOnMouseDown()
     {
         Boot("Map1");
