@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Runtime.ScheduleDestroy(obj, t); }
 
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Runtime.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target is Component c ? c.gameObject : target as GameObject;
@@ -51,8 +49,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null, null); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Runtime.Instantiate(original, position, rotation); }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Instantiate(original, null, null); }
 
         public static T FindObjectOfType<T>() where T : Object { return Runtime.AllComponents<Component>().OfType<T>().FirstOrDefault(); }
     }
@@ -64,7 +60,6 @@ namespace UnityEngine
         internal bool asset;
         internal bool keep;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -91,16 +86,12 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic;
-
         public void SetActive(bool value)
         {
             if (active == value) return;
             active = value;
             if (value) Runtime.AwakeTree(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -132,18 +123,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform child in transform)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return null;
-        }
 
         public T[] GetComponentsInChildren<T>() where T : Component
         {
@@ -194,7 +173,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
         public bool CompareTag(string t) { return owner.tag == t; }
         public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
@@ -215,17 +193,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Runtime.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { Runtime.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { Runtime.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -240,8 +208,6 @@ namespace UnityEngine
             get { return parentTransform; }
             set { SetParent(value, true); }
         }
-
-        public void SetParent(Transform value) { SetParent(value, true); }
 
         public void SetParent(Transform value, bool worldPositionStays)
         {
@@ -280,7 +246,7 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
@@ -296,15 +262,7 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-
-        public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            rotation = relativeTo == Space.Self ? rotation * q : q * rotation;
-        }
-
-        public void Translate(Vector3 v) { position += rotation * v; }
+        public void Rotate(float x, float y, float z) { rotation = rotation * Quaternion.Euler(x, y, z); }
 
         public void LookAt(Transform target) { LookAt(target.position); }
 
@@ -319,8 +277,6 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string childName) { return children.FirstOrDefault(c => c.name == childName); }
-
-        public bool IsChildOf(Transform other) { return this == other || (parentTransform != null && parentTransform.IsChildOf(other)); }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }

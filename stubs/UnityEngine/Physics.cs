@@ -22,7 +22,7 @@ namespace UnityEngine
         public float mass = 1f, drag, angularDrag = 0.05f;
         public bool isKinematic, useGravity = true;
         // Velocity changes waiting for the next step: per second (times dt) and at once.
-        [NonSerialized] Vector3 accel, delta, angularAccel, angularDelta;
+        [NonSerialized] Vector3 accel, delta;
 
         public Vector3 worldCenterOfMass { get { return transform.position + transform.rotation * centerOfMass; } }
 
@@ -35,11 +35,6 @@ namespace UnityEngine
         }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { Add(force, mode, mass, ref accel, ref delta); }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
-
-        // The inertia is taken as the mass about every axis.
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { Add(torque, mode, mass, ref angularAccel, ref angularDelta); }
 
         // Only the linear part: without collisions a turning push would tumble bodies for good.
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
@@ -55,7 +50,7 @@ namespace UnityEngine
             if (!isKinematic)
             {
                 velocity = (velocity + delta + accel * dt) * Mathf.Max(0f, 1f - drag * dt);
-                angularVelocity = (angularVelocity + angularDelta + angularAccel * dt) * Mathf.Max(0f, 1f - angularDrag * dt);
+                angularVelocity *= Mathf.Max(0f, 1f - angularDrag * dt);
                 Vector3 com = worldCenterOfMass;
                 float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
                 if (angle > 0f)
@@ -66,7 +61,7 @@ namespace UnityEngine
                 }
                 transform.position += velocity * dt;
             }
-            accel = delta = angularAccel = angularDelta = Vector3.zero;
+            accel = delta = Vector3.zero;
         }
     }
 

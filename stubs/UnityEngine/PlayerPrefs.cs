@@ -22,8 +22,7 @@ namespace UnityEngine
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
 
-        // Host side: the saved keys, and one key's value with its type, e.g. "SoundVolume = 0.5 (float)".
-        public static IEnumerable<string> Keys { get { return new List<string>(values.Keys); } }
+        // Host side: one key's value with its type, e.g. "SoundVolume = 0.5 (float)".
 
         public static string Describe(string key)
         {

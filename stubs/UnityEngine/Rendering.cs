@@ -214,7 +214,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public float time;
-        public bool loop;
         bool playing;
 
         public bool isPlaying { get { return playing; } }
@@ -230,8 +229,6 @@ namespace UnityEngine
             playing = false;
             time = 0f;
         }
-
-        public void Pause() { playing = false; }
     }
 
     public class ScriptableObject : Object

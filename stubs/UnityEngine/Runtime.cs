@@ -180,16 +180,6 @@ namespace UnityEngine
             invokes.Add(new Invocation { Target = target, Method = method, Time = Time.time + delay, Repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.Target == target && i.Method == method);
-        }
-
         // Messages ---------------------------------------------------------------------------
 
         static MethodInfo Find(Type type, string name, int args)
@@ -292,7 +282,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, active = source.active };
+            var copy = new GameObject(source.name) { tag = source.tag, active = source.active };
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
@@ -405,25 +395,18 @@ namespace UnityEngine
 
         public static float deltaTime { get { return inFixed ? fixedStep : frameDelta; } }
         public static float time { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get; private set; }
 
         internal static void Reset()
         {
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
-            time = realtimeSinceStartup = frameDelta = 0f;
-            frameCount = 0;
+            time = frameDelta = 0f;
         }
 
         internal static void BeginFrame(float unscaled)
         {
-            unscaledDeltaTime = unscaled;
             frameDelta = unscaled * timeScale;
             time += frameDelta;
-            realtimeSinceStartup += unscaled;
-            frameCount++;
         }
 
         internal static void BeginFixed(float step)
@@ -438,7 +421,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Runtime.Print(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Runtime.Print("Warning: " + message); }
         public static void LogError(object message) { Runtime.Print("Error: " + message); }
     }
 }
