@@ -80,6 +80,24 @@ namespace Example
             return s;
         }
 
+        // A uGUI panel (an Image) with its buttons, each named after the panel and its method.
+        public static GameObject Panel(string name, GameObject parent, params string[] buttons)
+        {
+            GameObject panel = Image(name, parent).gameObject;
+            foreach (string b in buttons)
+            {
+                Button(name + "_" + b, panel, b);
+            }
+            return panel;
+        }
+
+        public static BoxCollider Box(string name, float x, float y, float z, Vector3 size)
+        {
+            BoxCollider box = Obj(name, null, x, y, z).Add<BoxCollider>();
+            box.size = size;
+            return box;
+        }
+
         public static Animator Animated(GameObject g)
         {
             return g.Add<Animator>();

@@ -31,12 +31,5 @@ namespace Example
             control.mainCam = cam.transform;
             control.hud = hud.transform;
         }
-
-        static BoxCollider Box(string name, float x, float y, float z, Vector3 size)
-        {
-            BoxCollider box = Obj(name, null, x, y, z).Add<BoxCollider>();
-            box.size = size;
-            return box;
-        }
     }
 }

@@ -29,24 +29,13 @@ namespace Example
             Button("LeftArrow", canvas, "<");
             Button("RightArrow", canvas, ">");
             Button("BuyButton", canvas, "Buy");
-            GalleryPanel("YesNoPanel", canvas, "YesTo", "NoTo");
-            GalleryPanel("BuyingPanel", canvas, "Yes", "No", "Exit");
-            GameObject receipt = GalleryPanel("ReceiptPanel", canvas, "Continue");
+            Panel("YesNoPanel", canvas, "YesTo", "NoTo");
+            Panel("BuyingPanel", canvas, "Yes", "No", "Exit");
+            GameObject receipt = Panel("ReceiptPanel", canvas, "Continue");
             foreach (string s in new[] { "ab_yourmoney", "ab_carmoney", "ab_changed" })
             {
                 Text(s, receipt);
             }
-        }
-
-        // A uGUI panel (an Image) with its buttons.
-        static GameObject GalleryPanel(string name, GameObject parent, params string[] buttons)
-        {
-            GameObject panel = Image(name, parent).gameObject;
-            foreach (string b in buttons)
-            {
-                Button(name + "_" + b, panel, b);
-            }
-            return panel;
         }
     }
 }

@@ -18,8 +18,7 @@ namespace Example
             control.noMenu = control.noHud = true;
             control.tireMarkObject = Vehicles.TireMark();
             // Long enough for a car at top speed through the whole run.
-            BoxCollider ground = Obj("Ground", null, 0, -0.5f, 1900).Add<BoxCollider>();
-            ground.size = new Vector3(80, 1, 4000);
+            Box("Ground", 0, -0.5f, 1900, new Vector3(80, 1, 4000));
             Vector3[] rings = number == 1
                 ? new[] { new Vector3(0, 1, 60), new Vector3(0, 1, 130), new Vector3(0, 1, 200) }
                 : new[] { new Vector3(4, 1, 80), new Vector3(-4, 1, 160), new Vector3(4, 1, 240), new Vector3(0, 1, 320) };
@@ -65,14 +64,14 @@ namespace Example
             Text("GText", Image("GPointScore", canvas).gameObject, "0");
             game.TimeElapsed = Text("TimeElapsed", Image("Time", canvas).gameObject, "60");
             Animated(Text("PlayerMoney", canvas).gameObject);
-            game.Menu = MapPanel("Menu", canvas, "Resume", "911", "Restart", "GoMenu", "GoGarage");
-            game.AreYouSure911 = MapPanel("AreYouSure911", canvas, "Yes", "No");
-            game.RestartPanel = MapPanel("RestartPanel", canvas, "Yes", "No");
-            game.GoMenuPanel = MapPanel("GoMenuPanel", canvas, "Yes", "No");
-            game.GoGaragePanel = MapPanel("GoGaragePanel", canvas, "Yes", "No");
+            game.Menu = Panel("Menu", canvas, "Resume", "911", "Restart", "GoMenu", "GoGarage");
+            game.AreYouSure911 = Panel("AreYouSure911", canvas, "Yes", "No");
+            game.RestartPanel = Panel("RestartPanel", canvas, "Yes", "No");
+            game.GoMenuPanel = Panel("GoMenuPanel", canvas, "Yes", "No");
+            game.GoGaragePanel = Panel("GoGaragePanel", canvas, "Yes", "No");
             game.TimeBlock = Image("TimeBlock", canvas).gameObject;
             Animated(game.TimeBlock);
-            GameObject results = MapPanel("TimeBlockPanel", canvas, "Restart", "Menu", "Garage");
+            GameObject results = Panel("TimeBlockPanel", canvas, "Restart", "Menu", "Garage");
             foreach (string t in new[] { "CountGP", "GPcalc", "GpMoney", "Acrobatics", "TotalMoneyText" })
             {
                 Text(t, results);
@@ -91,17 +90,6 @@ namespace Example
                 Obj("Arrow", car, 0, 2, 3).Add<LookAt>();
                 return car;
             });
-        }
-
-        // A uGUI panel (an Image) with its buttons.
-        static GameObject MapPanel(string name, GameObject parent, params string[] buttons)
-        {
-            GameObject panel = Image(name, parent).gameObject;
-            foreach (string b in buttons)
-            {
-                Button(name + "_" + b, panel, b);
-            }
-            return panel;
         }
     }
 }
