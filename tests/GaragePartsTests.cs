@@ -16,8 +16,6 @@ public class GaragePartsTests : Play
         Do("click SelectManager LoadGarage", "wait 2", "click ButtonManager GarageUP", "wait 2.5");
     }
 
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-
     static bool On(string name) { return Player.Find(name).GetComponent<Image>().enabled; }
 
     static bool Flashing() { return Player.Find("PlayerMoney").GetComponent<Animator>().GetBool("para"); }

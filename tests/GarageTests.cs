@@ -20,8 +20,6 @@ public class GarageTests : Play
 
     static float Value(string slider) { return Player.Find(slider).GetComponent<Slider>().value; }
 
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-
     static Transform Car() { return Runtime.AllComponents<CarGoPosition>().Single().transform; }
 
     [Fact]

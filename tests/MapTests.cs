@@ -12,8 +12,6 @@ public class MapTests : Play
 
     static bool Shown(int ring) { return Player.Find("Cylinder(" + ring).GetComponent<MeshRenderer>().enabled; }
 
-    static bool Active(string name) { return GameObject.Find(name) != null; }
-
     static string Icon { get { return Player.Find("ImageOpen").GetComponent<Image>().sprite.name; } }
 
     static void Pause(params string[] then)
@@ -38,7 +36,7 @@ public class MapTests : Play
         Do("load Map1", "wait 0.5");
         Assert.Equal("Racer2(Clone)", Car.name);
         Assert.Equal(0, Car.transform.position.z, 1);
-        Assert.False(Active("GUICamera"));
+        Assert.False(Shown("GUICamera"));
         string counted = TextOf("NumberDownText");
         for (int i = 0; i < 6; i++)
         {
@@ -46,10 +44,10 @@ public class MapTests : Play
             counted += TextOf("NumberDownText");
         }
         Assert.Equal("6543210", counted);
-        Assert.False(Active("GUICamera"));
+        Assert.False(Shown("GUICamera"));
         Do("wait 1");
-        Assert.False(Active("CountDownPanel"));
-        Assert.True(Active("GUICamera"));
+        Assert.False(Shown("CountDownPanel"));
+        Assert.True(Shown("GUICamera"));
         NoExceptions();
     }
 
@@ -65,10 +63,10 @@ public class MapTests : Play
         Assert.Equal("3", TextOf("GText"));
         Do("wait 2");
         Assert.Equal("0", TextOf("TimeElapsed"));
-        Assert.False(Active("TimeBlock"));
+        Assert.False(Shown("TimeBlock"));
         Do("wait 1");
         Assert.True(Player.Find("TimeBlock").GetComponent<Animator>().GetBool("ended"));
-        Assert.False(new[] { "GUICamera", "Menu", "Home", "BTCamera", "TimeBlockPanel" }.Any(Active));
+        Assert.False(new[] { "GUICamera", "Menu", "Home", "BTCamera", "TimeBlockPanel" }.Any(Shown));
         Assert.Equal(1000m, UserInterface.Money);
         Do("wait 3");
         int score = (int)Vehicle.score;
@@ -87,7 +85,7 @@ public class MapTests : Play
         GameMenuController game = Object.FindObjectOfType<GameMenuController>();
         game.FreeMode = true;
         Do("wait 2");
-        Assert.False(Active("Time"));
+        Assert.False(Shown("Time"));
         Assert.Equal(59, game.GameTime);
         NoExceptions();
     }
@@ -105,16 +103,16 @@ public class MapTests : Play
         Assert.Equal("Play", Icon);
         Assert.Equal(at, Car.transform.position);
         Assert.Equal(left, TextOf("TimeElapsed"));
-        Assert.False(new[] { "BTCamera", "GUICamera", "GPointScore" }.Any(Active));
+        Assert.False(new[] { "BTCamera", "GUICamera", "GPointScore" }.Any(Shown));
         Do("click GameMenuController AreYouOpenClose");
-        Assert.True(Active("AreYouSure911"));
-        Assert.False(Active("Menu") || Active("Home"));
+        Assert.True(Shown("AreYouSure911"));
+        Assert.False(Shown("Menu") || Shown("Home"));
         Do("click GameMenuController Cal911Yes", "wait 0.05");
         Assert.Equal(500m, UserInterface.Money);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("Pause", Icon);
-        Assert.False(Active("AreYouSure911") || Active("Menu"));
-        Assert.True(new[] { "Home", "BTCamera", "GUICamera", "GPointScore" }.All(Active));
+        Assert.False(Shown("AreYouSure911") || Shown("Menu"));
+        Assert.True(new[] { "Home", "BTCamera", "GUICamera", "GPointScore" }.All(Shown));
         Assert.True(Car.transform.position.y > at.y + 0.8f);
         Assert.False(MobileController.Reset);
         Do("wait 1.1");
@@ -130,18 +128,18 @@ public class MapTests : Play
         Pause("AreYouOpenClose", "Cal911Yes");
         Assert.Equal(499m, UserInterface.Money);
         Assert.Equal(0, Time.timeScale);
-        Assert.True(Active("AreYouSure911"));
+        Assert.True(Shown("AreYouSure911"));
         Assert.False(MobileController.Reset);
         Do("click GameMenuController AreYouOpenClose");
-        Assert.True(Active("Menu") && Active("Home"));
+        Assert.True(Shown("Menu") && Shown("Home"));
         foreach (string[] p in new[] { new[] { "RestartMenu", "RestartPanel" }, new[] { "GoMenuPanelOpenClose", "GoMenuPanel" }, new[] { "GoGaragePanelOpenClose", "GoGaragePanel" } })
         {
             Do("click GameMenuController " + p[0]);
-            Assert.True(Active(p[1]));
-            Assert.False(Active("Menu") || Active("Home"));
+            Assert.True(Shown(p[1]));
+            Assert.False(Shown("Menu") || Shown("Home"));
             Do("click GameMenuController " + p[0]);
-            Assert.False(Active(p[1]));
-            Assert.True(Active("Menu") && Active("Home"));
+            Assert.False(Shown(p[1]));
+            Assert.True(Shown("Menu") && Shown("Home"));
         }
         NoExceptions();
     }

@@ -23,5 +23,7 @@ public abstract class Play
 
     protected static string TextOf(string name) { return Player.Find(name).GetComponent<Text>().text; }
 
+    protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
     protected static void NoExceptions() { Assert.Equal(0, Runtime.ExceptionCount); }
 }
