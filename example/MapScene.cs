@@ -32,12 +32,14 @@ namespace Example
 
             GameObject gui = Obj("GUICamera");
             gui.Add<Camera>();
+            GameObject mobile = Obj("MobileController");
             foreach (string b in new[] { "Gas", "Brake", "EBrake", "Nitro" })
             {
-                Button(b, gui).Add<EasyButton>();
+                Button(b, gui).Add<EasyButton>().receiver = mobile;
             }
             Image("SteeringWheel", gui).gameObject.Add<Wheeller>();
-            Obj("MobileController").Add<MobileController>().pc = true;
+            // The PC build steers with the keyboard; the phone build with tilt and the buttons.
+            mobile.Add<MobileController>().pc = !Phone;
             Obj("TouchSystem").Add<TouchSystem>();
 
             GameObject canvas = Obj("Canvas");

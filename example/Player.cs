@@ -15,8 +15,9 @@ namespace Example
         static Dictionary<FieldInfo, object> statics;
 
         // A fresh start: empty saves, no input, the scripts' statics as they were at first start.
-        public static void Boot(string scene = "Menu")
+        public static void Boot(string scene = "Menu", bool phone = false)
         {
+            Scenes.Phone = phone;
             // The player runs with an English locale, as the game's money texts expect.
             CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             RestoreStatics();
@@ -75,7 +76,7 @@ namespace Example
             {
                 Run(p, string.Join(" ", p.Skip(1)));
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is KeyNotFoundException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is KeyNotFoundException || e is NullReferenceException)
             {
                 Runtime.Print("? " + e.Message);
             }
@@ -113,6 +114,9 @@ namespace Example
                     break;
                 case "axis":
                     Input.SetAxis(p[1], F(p[2]));
+                    break;
+                case "press":
+                    Find(p[1]).GetComponent<EasyButton>().pressed = p[2] == "on";
                     break;
                 case "tilt":
                     Input.acceleration = new Vector3(F(p[1]), 0, 0);

@@ -3,12 +3,13 @@ using UnityEngine;
 
 namespace Example
 {
-    // dotnet run --project example [SCENE] < commands: starts at Menu (or SCENE) and reads a command a line.
+    // dotnet run --project example [SCENE [phone]] < commands: starts at Menu (or SCENE), as the phone build
+    // with phone, and reads a command a line.
     public static class Program
     {
         public static int Main(string[] args)
         {
-            Player.Boot(args.Length > 0 ? args[0] : "Menu");
+            Player.Boot(args.Length > 0 ? args[0] : "Menu", args.Length > 1 && args[1] == "phone");
             Player.Wait(Player.FrameTime);
             string line;
             while ((line = Console.ReadLine()) != null)

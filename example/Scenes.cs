@@ -7,6 +7,9 @@ namespace Example
     // The build's scene list, in build order; each scene's objects are made in its own file.
     public static partial class Scenes
     {
+        // Set at the start: the maps are built as the phone build rather than the PC one.
+        public static bool Phone;
+
         public static void Register()
         {
             Build.Reset();

@@ -198,7 +198,7 @@ public class MapTests : Play
     }
 
     [Fact]
-    public void ArrowsSpaceAndNDriveOnThePcBuildAndTheNitroButtonFollowsBoost()
+    public void ArrowsSpaceAndNDriveOnThePcBuild()
     {
         Boot("Map1");
         Do("wait 7.5", "hold LeftArrow", "hold UpArrow", "hold Space", "hold N", "wait 0.5");
@@ -212,14 +212,6 @@ public class MapTests : Play
         Assert.Equal(90, wheel.localEulerAngles.z, 2);
         Assert.Equal(-1, Vehicle.accelInput);
         Assert.False(Vehicle.ebrakeButton || Vehicle.boosting);
-        EasyButton nitro = Player.Find("Nitro").GetComponent<EasyButton>();
-        Do("click MobileController OnStayNitro");
-        Assert.True(nitro.enabled);
-        Vehicle.boost = 0.005f;
-        Do("click MobileController OnStayNitro", "wait 1");
-        Assert.False(nitro.enabled);
-        Do("wait 1.5");
-        Assert.True(nitro.enabled);
         NoExceptions();
     }
 
@@ -236,17 +228,23 @@ public class MapTests : Play
     }
 
     [Fact]
-    public void OnAPhoneTiltSteersTheButtonsDriveAndATouchSendsOnMouseDown()
+    public void OnAPhoneTiltSteersHeldButtonsDriveTheNitroButtonFollowsBoostAndATouchSendsOnMouseDown()
     {
-        Boot("Map1");
-        // The phone build: the scene's MobileController without pc.
-        MobileController.PC = false;
-        Do("wait 7.5", "tilt 0.2", "hold LeftArrow", "click MobileController OnStayGas", "click MobileController OnStayEBrake", "click MobileController OnStayNitro", "wait 0.05");
+        Boot("Map1", phone: true);
+        Do("wait 7.5", "tilt 0.2", "hold LeftArrow", "press Gas on", "press EBrake on", "press Nitro on", "wait 0.05");
         Assert.Equal(0.6f, MobileController.Horizontal, 3);
+        Assert.Equal(90 + 0.6f * 500 * Player.FrameTime, Player.Find("SteeringWheel").transform.localEulerAngles.z, 2);
+        Assert.True(Vehicle.wheels[0].steerAngle > 0);
         Assert.Equal(1, Vehicle.accelInput);
-        Assert.True(Vehicle.ebrakeButton);
-        Assert.True(Vehicle.boost < 1);
-        Do("click MobileController OnStayBrake", "wait 0.05");
+        Assert.True(Vehicle.ebrakeButton && Vehicle.boosting);
+        // Below 1% the nitro button goes off and the boost stops; at 5% it comes back on.
+        EasyButton nitro = Player.Find("Nitro").GetComponent<EasyButton>();
+        Vehicle.boost = 0.005f;
+        Do("wait 0.1");
+        Assert.False(nitro.enabled || Vehicle.boosting);
+        Do("wait 2.5");
+        Assert.True(nitro.enabled && Vehicle.boosting);
+        Do("press Gas off", "press Brake on", "wait 0.05");
         Assert.Equal(-1, Vehicle.accelInput);
         Car.AddComponent<Touched>();
         Touched.Last = null;

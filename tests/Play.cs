@@ -9,10 +9,10 @@ using Xunit;
 // Test helpers: every test starts the player afresh and plays through typed commands.
 public abstract class Play
 {
-    protected static void Boot(string scene = "Menu")
+    protected static void Boot(string scene = "Menu", bool phone = false)
     {
         Runtime.Output = null;
-        Player.Boot(scene);
+        Player.Boot(scene, phone);
         Player.Wait(Player.FrameTime);
     }
 
