@@ -203,13 +203,13 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the current part mesh, moves one slot right and shows the new part; the OnGUI tiles
-    /// mark the slot.
+    /// Hides the current part mesh, moves one slot right (from the last back to the first) and shows
+    /// the new part; the OnGUI tiles mark the slot.
     /// </summary>
     public void PanelIndexNext()
     {
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = false;
-        PanelIndex++;
+        PanelIndex = (PanelIndex + 1) % Modifications.Count;
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = true;
         PanelBuyName.GetComponent<Text>().text = Modifications[PanelIndex].Name;
         PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(Modifications[PanelIndex].Price);
@@ -218,7 +218,7 @@ public class CameraManager : MonoBehaviour
     public void PanelIndexPreious()
     {
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = false;
-        PanelIndex--;
+        PanelIndex = (PanelIndex + Modifications.Count - 1) % Modifications.Count;
         Modifications[PanelIndex].gameObject.GetComponent<MeshRenderer>().enabled = true;
         PanelBuyName.GetComponent<Text>().text = Modifications[PanelIndex].Name;
         PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(Modifications[PanelIndex].Price);

@@ -34,8 +34,9 @@ void Start () {
                
                 PanelItem.SetVisibility(false);
                 MoveJoystick.GetComponent<EasyTouch>().enabled = false;
-                // Euler y is reported in 0–360, so this branch is skipped only within 0–1 degrees.
-                if (Turn.transform.eulerAngles.y > 1f || Turn.transform.eulerAngles.y < -1f)
+                // Euler y is reported in 0–360, so this branch is skipped within 1 degree of 0 on
+                // either side.
+                if (Turn.transform.eulerAngles.y > 1f && Turn.transform.eulerAngles.y < 359f)
                 {
                     iTween.RotateUpdate(Turn, new Vector3(Turn.transform.eulerAngles.x, 0f, Turn.transform.eulerAngles.z), 70f * Time.deltaTime);
                 }

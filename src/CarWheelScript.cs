@@ -366,12 +366,12 @@ public class CarWheelScript : MonoBehaviour{
 				// Past the maximum length, alphaLength moves forward one vertex pair. The faded
 				// ramp then follows the tail as the mark grows.
 				if(tireVerts.Count*0.5f > Mathf.Max(ControlScript.tireMarkLength, 30)){
-					tireTris.Remove(0);
-					tireTris.Remove(0);
-					tireTris.Remove(0);
-					tireTris.Remove(0);
-					tireTris.Remove(0);
-					tireTris.Remove(0);
+					tireTris.RemoveAt(0);
+					tireTris.RemoveAt(0);
+					tireTris.RemoveAt(0);
+					tireTris.RemoveAt(0);
+					tireTris.RemoveAt(0);
+					tireTris.RemoveAt(0);
 					alphaLength += 2;
 				}
 			}
@@ -448,6 +448,7 @@ public class CarWheelScript : MonoBehaviour{
 		WheelHit tireHit;
 		Vector3 angleFix = transform.localEulerAngles;
 		angleFix.Set(wheelScript.camber, transform.localEulerAngles.y, transform.localEulerAngles.z);
+		transform.localEulerAngles = angleFix;
 		Ray ray = new Ray(wheelCol.transform.position, -wheelCol.transform.up);
 		if(wheelCol.GetGroundHit(out tireHit)){
 			// Driving onto a collider tagged "Spikes" bursts the tire once. A wheel without a tire
@@ -458,6 +459,7 @@ public class CarWheelScript : MonoBehaviour{
 			if(tireHit.collider.Raycast(ray, out hit, wheelCol.suspensionDistance+wheelCol.radius)){
 				Vector3 posFix = transform.localPosition;
 				posFix.Set(transform.localPosition.x, Mathf.Min(0, -(hit.distance - wheelCol.radius)), transform.localPosition.z);			
+				transform.localPosition = posFix;
 			}
 			if(spark){
 				if(popped && skidding && (Mathf.Abs(carScript.forwardSpeed) > 0 || Mathf.Abs(carScript.sideSpeed) > 0)){
@@ -480,6 +482,7 @@ public class CarWheelScript : MonoBehaviour{
 		else{
 			Vector3 posFix = transform.localPosition;
 			posFix.Set(transform.localPosition.x, Mathf.Lerp(transform.localPosition.y, -wheelCol.suspensionDistance, 0.05f*delta), transform.localPosition.z);
+			transform.localPosition = posFix;
 			if(spark && !spark.isStopped){
 				spark.Stop();
 			}
@@ -500,12 +503,15 @@ public class CarWheelScript : MonoBehaviour{
 		if(wheelScript.wideCol && wheelScript.vertCol){
 			Vector3 size1 = wheelScript.wideCol.transform.localPosition;
 			size1.Set(wheelScript.wideCol.transform.localPosition.x, transform.localPosition.y, wheelScript.wideCol.transform.localPosition.z);
+			wheelScript.wideCol.transform.localPosition = size1;
 			
 			Vector3 size2 = wheelScript.vertCol.transform.localPosition;
 			size2.Set(transform.localPosition.x-Mathf.Sin(wheelScript.camber*Mathf.Deg2Rad)*(wheelScript.vertCol.height*0.5f), wheelScript.vertCol.transform.localPosition.y, wheelScript.vertCol.transform.localPosition.z);
+			wheelScript.vertCol.transform.localPosition = size2;
 			
 			Vector3 size3 = wheelScript.vertCol.transform.localPosition;
 			size3.Set(wheelScript.vertCol.transform.localPosition.x, transform.localPosition.y+Mathf.Cos(wheelScript.camber*Mathf.Deg2Rad)*(wheelScript.vertCol.height*0.5f), wheelScript.vertCol.transform.localPosition.z);
+			wheelScript.vertCol.transform.localPosition = size3;
 		}
 		
 		// The landing sound plays only after more than 50 accumulated fixedDelta units in the air.
@@ -515,13 +521,13 @@ public class CarWheelScript : MonoBehaviour{
 				hitSnd.clip = rimSnd;
 			}
 			else{
-				hitSnd.clip = tireSnd[(int)Mathf.Round(Random.Range(0, tireSnd.Length-1))];			
+				hitSnd.clip = tireSnd[(int)Mathf.Round(Random.Range(0, tireSnd.Length))];			
 			}
 			hitSnd.Play();
 			hitSnd.volume = Mathf.Clamp01(carScript.velMag*0.1f)*0.7f;
 			// Pitch rises with the landing volume before volumeFactor scales it, so the car's
 			// volume setting doesn't alter pitch.
-			hitSnd.pitch = 0.6f+hitSnd.volume*0.4f*Time.timeScale;
+			hitSnd.pitch = (0.6f+hitSnd.volume*0.4f)*Time.timeScale;
 			hitSnd.volume *= carScript.volumeFactor;
 		}
 		wasGrounded = wheelCol.isGrounded;
@@ -543,6 +549,7 @@ public class CarWheelScript : MonoBehaviour{
 				
 				Vector3 posFix = wheelScript.vertCol.transform.localPosition;
 				posFix.Set(wheelScript.vertCol.transform.localPosition.x, poppedRadius*0.5f, wheelScript.vertCol.transform.localPosition.z);
+				wheelScript.vertCol.transform.localPosition = posFix;
 				wideEnhance.Create();
 				vertEnhance.Create();
 				wideEnhance.mat.bounciness = 0;
@@ -575,6 +582,7 @@ public class CarWheelScript : MonoBehaviour{
 				
 				Vector3 posFix = wheelScript.vertCol.transform.localPosition;
 				posFix.Set(wheelScript.vertCol.transform.localPosition.x, wheelCol.radius*0.5f, wheelScript.vertCol.transform.localPosition.z);
+				wheelScript.vertCol.transform.localPosition = posFix;
 				wideEnhance.Create();
 				vertEnhance.Create();
 				wideEnhance.mat.bounciness = 0.5f;

@@ -167,8 +167,8 @@ public class ControlScript : MonoBehaviour {
 
 		// Computed every frame before anything else so readers in the same frame get the current
 		// value.
-		delta = Time.deltaTime*1000*Time.timeScale;
-		frameDelta = Time.deltaTime*1000;
+		delta = Time.unscaledDeltaTime*1000*Time.timeScale;
+		frameDelta = Time.unscaledDeltaTime*1000;
 
 		if (Input.GetButtonDown(restartButton))
 		{

@@ -172,7 +172,7 @@ public class GalleryManager : MonoBehaviour
     } //Right Button
     public void Buy()
     {
-        // The money is taken here, before the confirm panel opens.
+        // The money is taken here, before the confirm panel opens; No and Exit give it back.
         if (UserInterface.Buy((decimal)this.InstantiateBE.GetComponent<Car>().Money))
         {
 
@@ -200,10 +200,12 @@ public class GalleryManager : MonoBehaviour
     } //Yes Button
     public void No()
     {
+        UserInterface.Money += this.InstantiateBE.GetComponent<Car>().Money;
         this.BuyPanel.SetActive(false);
     } //No Button
     public void Exit()
     {
+        UserInterface.Money += this.InstantiateBE.GetComponent<Car>().Money;
         this.BuyPanel.SetActive(false);
     }  // Exit Button
 

@@ -58,10 +58,10 @@ public class GameMenuController : MonoBehaviour
         int countGP = Helper.ToInt(GameObject.Find("GText").GetComponent<Text>().text);
         GameObject.Find("CountGP").GetComponent<Text>().text = countGP.ToString();
         GameObject.Find("GPcalc").GetComponent<Text>().text = countGP.ToString() + "x" + UserInterface.KatmaDeger;
-        GameObject.Find("GpMoney").GetComponent<Text>().text = (countGP * 500).ToString() + "$";
+        GameObject.Find("GpMoney").GetComponent<Text>().text = (countGP * UserInterface.KatmaDeger).ToString() + "$";
         string score = (int)GameObject.FindWithTag("Player").GetComponent<VehicleParent>().score + "$";
         GameObject.Find("Acrobatics").GetComponent<Text>().text = score;
-        GameObject.Find("TotalMoneyText").GetComponent<Text>().text = ((int)GameObject.FindWithTag("Player").GetComponent<VehicleParent>().score + (countGP * 500)).ToString() + "$";
+        GameObject.Find("TotalMoneyText").GetComponent<Text>().text = ((int)GameObject.FindWithTag("Player").GetComponent<VehicleParent>().score + (countGP * UserInterface.KatmaDeger)).ToString() + "$";
         // Credits the stunt score truncated to int, plus points × UserInterface.KatmaDeger.
         UserInterface.Money += (int)GameObject.FindWithTag("Player").GetComponent<VehicleParent>().score + (countGP * UserInterface.KatmaDeger);
     }

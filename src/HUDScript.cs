@@ -395,16 +395,16 @@ Mathf.Round(Mathf.Max(targetScript.airDistance, targetScript.airHeight) * distUn
             // The four shadows sit left, right, above and below by 0.012 times the screen factor
             // to form an outline.
             stuntScoreShadow0.localPosition = new Vector3(0.012f * scaleDiffX, stuntScoreShadow0.localPosition.y, stuntScoreShadow0.localPosition.z);
-            stuntScoreShadow1.localPosition = new Vector3(stuntScoreShadow1.localPosition.x, -0.012f * scaleDiffX, stuntScoreShadow1.localPosition.z);
+            stuntScoreShadow1.localPosition = new Vector3(stuntScoreShadow1.localPosition.x, -0.012f * scaleDiffY, stuntScoreShadow1.localPosition.z);
             stuntScoreShadow2.localPosition = new Vector3(-0.012f * scaleDiffX, stuntScoreShadow2.localPosition.y, stuntScoreShadow2.localPosition.z);
-            stuntScoreShadow3.localPosition = new Vector3(stuntScoreShadow3.localPosition.x, 0.012f * scaleDiffX, stuntScoreShadow3.localPosition.z);
+            stuntScoreShadow3.localPosition = new Vector3(stuntScoreShadow3.localPosition.x, 0.012f * scaleDiffY, stuntScoreShadow3.localPosition.z);
         }
         if (stuntScoreShadowSmall0 != null && stuntScoreShadowSmall1 != null && stuntScoreShadowSmall2 != null && stuntScoreShadowSmall3 != null)
         {
             stuntScoreShadowSmall0.localPosition = new Vector3(0.012f * scaleDiffX, stuntScoreShadowSmall0.localPosition.y, stuntScoreShadowSmall0.localPosition.z);
-            stuntScoreShadowSmall1.localPosition = new Vector3(stuntScoreShadowSmall1.localPosition.x, -0.012f * scaleDiffX, stuntScoreShadowSmall1.localPosition.z);
+            stuntScoreShadowSmall1.localPosition = new Vector3(stuntScoreShadowSmall1.localPosition.x, -0.012f * scaleDiffY, stuntScoreShadowSmall1.localPosition.z);
             stuntScoreShadowSmall2.localPosition = new Vector3(-0.012f * scaleDiffX, stuntScoreShadowSmall2.localPosition.y, stuntScoreShadowSmall2.localPosition.z);
-            stuntScoreShadowSmall3.localPosition = new Vector3(stuntScoreShadowSmall3.localPosition.x, 0.012f * scaleDiffX, stuntScoreShadowSmall3.localPosition.z);
+            stuntScoreShadowSmall3.localPosition = new Vector3(stuntScoreShadowSmall3.localPosition.x, 0.012f * scaleDiffY, stuntScoreShadowSmall3.localPosition.z);
         }
 
         totalScoreText.text = ManagerBase<LanguageManager>.Instance["money", false] + " : " + targetScript.score.ToString("n0"); // Отображение очков (общее кол-во)
@@ -419,9 +419,9 @@ Mathf.Round(Mathf.Max(targetScript.airDistance, targetScript.airHeight) * distUn
             totalScoreShadow3Text.text = totalScoreText.text;
 
             totalScoreShadow0.localPosition = new Vector3(0.012f * scaleDiffX, totalScoreShadow0.localPosition.y, totalScoreShadow0.localPosition.z); // То же что сверху (Как будто тень от текста)
-            totalScoreShadow1.localPosition = new Vector3(totalScoreShadow1.localPosition.x, -0.012f * scaleDiffX, totalScoreShadow1.localPosition.z);
+            totalScoreShadow1.localPosition = new Vector3(totalScoreShadow1.localPosition.x, -0.012f * scaleDiffY, totalScoreShadow1.localPosition.z);
             totalScoreShadow2.localPosition = new Vector3(-0.012f * scaleDiffX, totalScoreShadow2.localPosition.y, totalScoreShadow2.localPosition.z);
-            totalScoreShadow3.localPosition = new Vector3(totalScoreShadow3.localPosition.x, 0.012f * scaleDiffX, totalScoreShadow3.localPosition.z);
+            totalScoreShadow3.localPosition = new Vector3(totalScoreShadow3.localPosition.x, 0.012f * scaleDiffY, totalScoreShadow3.localPosition.z);
         }
 
         if (tempScoreShadow0 != null && tempScoreShadow1 != null && tempScoreShadow2 != null && tempScoreShadow3 != null)
@@ -432,9 +432,9 @@ Mathf.Round(Mathf.Max(targetScript.airDistance, targetScript.airHeight) * distUn
             tempScoreShadow3Text.text = tempScoreText.text;
 
             tempScoreShadow0.localPosition = new Vector3(0.012f * scaleDiffX, tempScoreShadow0.localPosition.y, tempScoreShadow0.localPosition.z); // То же что всегда (Как будто тень от текста)
-            tempScoreShadow1.localPosition = new Vector3(tempScoreShadow1.localPosition.x, -0.012f * scaleDiffX, tempScoreShadow1.localPosition.z);
+            tempScoreShadow1.localPosition = new Vector3(tempScoreShadow1.localPosition.x, -0.012f * scaleDiffY, tempScoreShadow1.localPosition.z);
             tempScoreShadow2.localPosition = new Vector3(-0.012f * scaleDiffX, tempScoreShadow2.localPosition.y, tempScoreShadow2.localPosition.z);
-            tempScoreShadow3.localPosition = new Vector3(tempScoreShadow3.localPosition.x, 0.012f * scaleDiffX, tempScoreShadow3.localPosition.z);  
+            tempScoreShadow3.localPosition = new Vector3(tempScoreShadow3.localPosition.x, 0.012f * scaleDiffY, tempScoreShadow3.localPosition.z);  
         }
         #endregion
     }

@@ -56,7 +56,7 @@ public class MobileController : MonoBehaviour
             {
                 Horizontal = 0;
             }
-            // With neither up nor down held, Gas keeps its last value instead of resetting to 0.
+            brake = 0;
             if (Input.GetKey(KeyCode.UpArrow))
             {
                 Gas = 1;
@@ -65,8 +65,11 @@ public class MobileController : MonoBehaviour
             else if (Input.GetKey(KeyCode.DownArrow))
             {
                 Gas = -1;
-                // Brake is set on down arrow but never cleared here, so it stays at 1 once set.
                 brake = 1;
+            }
+            else
+            {
+                Gas = 0;
             }
             if (Input.GetKey(KeyCode.Space))
             {

@@ -7,8 +7,8 @@ public class TouchSystem : MonoBehaviour
         #region Touch Selection
 
         // Each new touch is cast from the main camera, and the first collider hit gets
-        // OnMouseDown, so mouse-style handlers also work on touch. SendMessage with no receiver
-        // fails.
+        // OnMouseDown, so mouse-style handlers also work on touch; a collider without one is
+        // ignored.
         RaycastHit hit = new RaycastHit();
         for (int i = 0; i < Input.touchCount; ++i)
         {
@@ -19,7 +19,7 @@ public class TouchSystem : MonoBehaviour
 
                 if (Physics.Raycast(ray, out hit))
                 {
-                    hit.transform.gameObject.SendMessage("OnMouseDown");
+                    hit.transform.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
                 }
 
             }

@@ -78,15 +78,15 @@ public class UserInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// Ownership is a comma list of "0"/"1" flags, one per car index. An index beyond the list is
-    /// never added by the loop, so the list does not grow.
+    /// Ownership is a comma list of "0"/"1" flags, one per car index. An index beyond the list
+    /// grows it, the new entries unowned.
     /// </summary>
     public static void AddNewCar(int number)
     {
         var having = HavingObject;
-        if (number > having.Length)
+        if (number >= having.Length)
         {
-            having[number] = "1";
+            Array.Resize(ref having, number + 1);
         }
         string R = string.Empty;
         for (int i = 0; i < having.Length; i++)
@@ -97,7 +97,7 @@ public class UserInterface : MonoBehaviour
             }
             else
             {
-                R += having[i];
+                R += having[i] ?? "0";
             }
             if (i != having.Length - 1)
             {

@@ -44,6 +44,9 @@ public class DemoTests : Play
         Do("gui Boost Type: 0", "gui Boost Type: 1", "gui Bike", "slider gui 0.5");
         Assert.Equal(new[] { 2f, 5f, 1f }, new[] { Car.boostType, Car.boostBurnRate, Car.boostPower });
         Assert.Equal(new[] { 0.5f, 0.005f }, new[] { Time.timeScale, Time.fixedDeltaTime });
+        Do("wait 0.05");
+        Assert.Equal(500 * Player.FrameTime, ControlScript.delta, 2);
+        Assert.Equal(1000 * Player.FrameTime, ControlScript.frameDelta, 2);
         Do("button Restart on", "wait 0.05", "button Restart off");
         Assert.Equal(1, Time.timeScale);
         Assert.Null(GameObject.FindWithTag("Player"));
@@ -109,11 +112,15 @@ public class DemoTests : Play
         Boot("Demo");
         Do("gui RWD Car", "wait 1.5", "axis Accel 1", "wait 1", "axis Accel 0", "wait 0.5");
         Assert.True(Marks.All(m => m.done));
+        // A pair each fixed step, so the mark passes its 30 pairs and drops its oldest triangles.
+        ControlScript.tireMarkQuality = 1;
+        ControlScript.tireMarkLength = 0;
         Do("button EBrake on", "wait 0.3");
         TireMarkScript mark = Marks.Single(m => !m.done && m.transform.position.x < 0);
         int laid = mark.GetComponent<MeshFilter>().mesh.vertices.Length;
         Do("wait 0.3");
         Assert.True(mark.GetComponent<MeshFilter>().mesh.vertices.Length > laid);
+        Assert.Equal(0, mark.GetComponent<MeshFilter>().mesh.triangles.Length % 3);
         Do("button EBrake off", "wait 0.5");
         Assert.True(mark.done);
         Do("wait 10");
@@ -139,6 +146,22 @@ public class DemoTests : Play
         Assert.True(rear.spark.isPlaying);
         Assert.True(rear.spark.transform.parent.position == rear.sparkPos);
         Assert.Equal(rear.transform.position.z, rear.sparkPos.z, 0);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void WheelModelsAndCapsulesFollowTheSuspensionAndTheCamber()
+    {
+        Boot("Demo");
+        Do("gui Tank", "wait 1.5");
+        CarWheelColScript settings = Wheels[0].wheelCol.GetComponent<CarWheelColScript>();
+        settings.camber = 10;
+        Do("wait 0.1");
+        Transform model = Wheels[0].transform, vert = settings.vertCol.transform;
+        Assert.Equal(new[] { -0.15f, 10, -0.15f }, new[] { model.localPosition.y, model.localEulerAngles.x, settings.wideCol.transform.localPosition.y }.Select(v => Mathf.Round(v * 100) / 100));
+        Assert.True(vert.localPosition == model.localPosition + new Vector3(-Mathf.Sin(0.1745f), Mathf.Cos(0.1745f), 0) * 0.2f);
+        Do("move Tank(Clone) 0 20 0", "wait 1");
+        Assert.Equal(-0.3f, model.localPosition.y, 1);
         NoExceptions();
     }
 

@@ -53,6 +53,7 @@ public class GalleryTests : Play
         Assert.NotNull(GameObject.Find("BuyingPanel"));
         Assert.Equal(1000m, UserInterface.Money);
         Do("click GalleryManager No");
+        Assert.Equal(2500m, UserInterface.Money);
         Assert.Null(GameObject.Find("BuyingPanel"));
         Assert.Equal("1,0,0,0,0", PlayerPrefs.GetString("HasObject"));
         NoExceptions();

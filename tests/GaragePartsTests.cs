@@ -67,7 +67,8 @@ public class GaragePartsTests : Play
         Do("click CameraManager ViewMirror", "wait 0.1", "click CameraManager PanelIndexNext", "click CameraManager PanelIndexNext", "wait 0.1");
         Assert.Equal("Mirror 3", TextOf("PanelBuy_Name"));
         Assert.Equal("1,000.00", TextOf("PanelBuy_Price"));
-        Do("click CameraManager PanelIndexPreious", "wait 0.1");
+        // Next from the last and previous from the first wrap round.
+        Do("click CameraManager PanelIndexNext", "click CameraManager PanelIndexPreious", "click CameraManager PanelIndexPreious", "wait 0.1");
         Assert.Equal("Mirror 2", TextOf("PanelBuy_Name"));
         Assert.Equal(new[] { "Car1_Mirror2" }, Fitted("Car1_Mirrors"));
         Do("click CameraManager Buy");

@@ -78,9 +78,9 @@ public class GarageTests : Play
         Assert.Equal("DynamicPlatform", Car().parent.name);
         Assert.True(Shown("Wheel") && Shown("Color") && Shown("MoveJoystick") && Shown("Back"));
         Assert.True(Player.Find("EasyTouch").GetComponent<EasyTouch>().enabled);
-        Player.Find("Turn").transform.eulerAngles = new Vector3(0, 10, 0);
+        Player.Find("Turn").transform.eulerAngles = new Vector3(0, -10, 0);
         Do("click ButtonManager GarageBack", "wait 5");
-        Assert.InRange(Player.Find("Turn").transform.eulerAngles.y, 0, 1);
+        Assert.InRange(Player.Find("Turn").transform.eulerAngles.y, 359, 360);
         Assert.Equal("Elevator", Car().parent.name);
         Assert.Equal(0, CameraManager.Index);
         Assert.True(Shown("Left_Arrow") && Shown("ModifyCar") && !Shown("Wheel") && !Shown("Back"));

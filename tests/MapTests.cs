@@ -212,6 +212,8 @@ public class MapTests : Play
         Assert.Equal(90, wheel.localEulerAngles.z, 2);
         Assert.Equal(-1, Vehicle.accelInput);
         Assert.False(Vehicle.ebrakeButton || Vehicle.boosting);
+        Do("release DownArrow", "wait 0.1");
+        Assert.Equal(new[] { 0f, 0f }, new[] { Vehicle.accelInput, MobileController.Brake });
         NoExceptions();
     }
 

@@ -19,6 +19,8 @@ public class ProfileTests : Play
         Assert.Equal("1,0,0,0,0", string.Join(",", UserInterface.HavingObject));
         UserInterface.AddNewCar(2);
         Assert.Equal("1,0,1,0,0", PlayerPrefs.GetString("HasObject"));
+        UserInterface.AddNewCar(6);
+        Assert.Equal("1,0,1,0,0,0,1", PlayerPrefs.GetString("HasObject"));
         UserInterface.Level = -3;
         Assert.Equal(0, UserInterface.Level);
         NoExceptions();

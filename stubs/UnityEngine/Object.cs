@@ -138,6 +138,11 @@ namespace UnityEngine
             if (!Runtime.Send(this, methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            if (options == SendMessageOptions.RequireReceiver) SendMessage(methodName); else Runtime.Send(this, methodName, null);
+        }
+
         public static GameObject Find(string name)
         {
             return Runtime.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);

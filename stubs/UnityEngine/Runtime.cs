@@ -374,6 +374,8 @@ namespace UnityEngine
 
     public enum SystemLanguage { English, Turkish, Unknown }
 
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
@@ -395,6 +397,7 @@ namespace UnityEngine
 
         public static float deltaTime { get { return inFixed ? fixedStep : frameDelta; } }
         public static float time { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
 
         internal static void Reset()
         {
@@ -405,6 +408,7 @@ namespace UnityEngine
 
         internal static void BeginFrame(float unscaled)
         {
+            unscaledDeltaTime = unscaled;
             frameDelta = unscaled * timeScale;
             time += frameDelta;
         }
