@@ -159,7 +159,7 @@ public class DemoTests : Play
         Do("wait 0.1");
         Transform model = Wheels[0].transform, vert = settings.vertCol.transform;
         Assert.Equal(new[] { -0.15f, 10, -0.15f }, new[] { model.localPosition.y, model.localEulerAngles.x, settings.wideCol.transform.localPosition.y }.Select(v => Mathf.Round(v * 100) / 100));
-        Assert.True(vert.localPosition == model.localPosition + new Vector3(-Mathf.Sin(0.1745f), Mathf.Cos(0.1745f), 0) * 0.2f);
+        Assert.True(vert.localPosition == model.localPosition + new Vector3(-Mathf.Sin(10 * Mathf.Deg2Rad), Mathf.Cos(10 * Mathf.Deg2Rad), 0) * 0.2f);
         Do("move Tank(Clone) 0 20 0", "wait 1");
         Assert.Equal(-0.3f, model.localPosition.y, 1);
         NoExceptions();
