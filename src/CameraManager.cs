@@ -68,7 +68,7 @@ public class CameraManager : MonoBehaviour
         firstcar = Instantiate(haved.CarObj.gameObject, new Vector3(0, 0, 0), haved.CarObj.gameObject.transform.rotation) as GameObject;
         // Drops the "(Clone)" suffix Unity adds, so names built from this car match scene object
         // names.
-        firstcar.gameObject.name = firstcar.gameObject.name.Split('(')[0];
+        firstcar.name = firstcar.name.Split('(')[0];
         SelectedCarReference = firstcar.GetComponent<Car>();
         SelectedCar = firstcar;
     }
@@ -236,7 +236,7 @@ public class CameraManager : MonoBehaviour
         {
             Helper.SetEnabled(SelectCarObj, false);
         }
-        PlayerMoney.text = ManagerBase<LanguageManager>.Instance["money", true] + " " + UserInterface.GetMoney();
+        PlayerMoney.text = LanguageManager.Instance["money", true] + " " + UserInterface.GetMoney();
         if (Input.GetKeyDown(KeyCode.Space))
         {
             Index++;
@@ -328,7 +328,7 @@ public class CameraManager : MonoBehaviour
     /// </summary>
     public void Buy()
     {
-        if (UserInterface.Buy((decimal)Modifications[PanelIndex].Price))
+        if (UserInterface.Buy(Modifications[PanelIndex].Price))
         {
             PlayerPrefs.SetString(Modifications[PanelIndex].gameObject.name, "true");
         }

@@ -160,7 +160,7 @@ public class CarWheelScript : MonoBehaviour{
 			if(!wheelScript.ebrake || (!carScript.ebrakeButton && wheelScript.ebrake)){
 				// A driven wheel in the air spins at least at accelConstant. The sign follows the
 				// gear when shifting is manual.
-				wheelLerp = Mathf.Abs(carScript.accelConstant) > Mathf.Abs(wheelLerp) ? carScript.accelConstant * (carScript.autoShift ? 1.0f : Mathf.Sign((float)carScript.gear)) : wheelLerp;
+				wheelLerp = Mathf.Abs(carScript.accelConstant) > Mathf.Abs(wheelLerp) ? carScript.accelConstant * (carScript.autoShift ? 1.0f : Mathf.Sign(carScript.gear)) : wheelLerp;
 				wheelLerpAmount = 0.5f;
 			}
 		}
@@ -302,9 +302,6 @@ public class CarWheelScript : MonoBehaviour{
 				if(curTireObj != tireHit.collider.transform || tireVerts.Count*0.5 > Mathf.Max(ControlScript.tireMarkLength, 30)*10){
 					skidding = false;
 				}
-				tireVerts = tireMesh.vertices.ToList();
-				tireTris = tireMesh.triangles.ToList();
-				tireuv = tireMesh.uv.ToList();
 				tireVerts = tireMesh.vertices.ToList();
 				tireTris = tireMesh.triangles.ToList();
 				tireuv = tireMesh.uv.ToList();
@@ -521,7 +518,7 @@ public class CarWheelScript : MonoBehaviour{
 				hitSnd.clip = rimSnd;
 			}
 			else{
-				hitSnd.clip = tireSnd[(int)Mathf.Round(Random.Range(0, tireSnd.Length))];			
+				hitSnd.clip = tireSnd[Random.Range(0, tireSnd.Length)];			
 			}
 			hitSnd.Play();
 			hitSnd.volume = Mathf.Clamp01(carScript.velMag*0.1f)*0.7f;

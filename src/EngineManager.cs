@@ -97,7 +97,7 @@ public class EngineManager : MonoBehaviour {
     {
         // Saves the chosen engine number per car, and ControlSystem reads it to hide that engine's
         // use button.
-        PlayerPrefs.SetInt((CameraManager.SelectedCarReference.Name + "UsingEngine").ToString(), i);
+        PlayerPrefs.SetInt(CameraManager.SelectedCarReference.Name + "UsingEngine", i);
 
         var Engine = GameObject.Find("EnginePanel" + i.ToString()).GetComponent<Engine>();
         CameraManager.SelectedCarReference.ExtraDrift = Engine.exDrift;
@@ -133,7 +133,7 @@ public class EngineManager : MonoBehaviour {
 
                     // Defaults to 0 when nothing is saved, which matches no panel, so every owned
                     // engine shows its use button.
-                    int  ActiveEngine = PlayerPrefs.GetInt((CameraManager.SelectedCarReference.Name + "UsingEngine").ToString(), 0);
+                    int  ActiveEngine = PlayerPrefs.GetInt(CameraManager.SelectedCarReference.Name + "UsingEngine", 0);
 
                     if (i == ActiveEngine )
                     {

@@ -9,10 +9,6 @@ public class F : MonoBehaviour
 	/// </summary>
 	public static Vector2 NormalViewPos (Vector2 pos)
 	{
-		
-		Vector2 vector2 = new Vector2(pos.x * Screen.width, pos.y * Screen.height);
-		
-		return vector2;
-		
+		return new Vector2(pos.x * Screen.width, pos.y * Screen.height);
 	}
 }

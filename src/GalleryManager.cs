@@ -100,7 +100,7 @@ public class GalleryManager : MonoBehaviour
             InstantiateBE = (GameObject)Instantiate(Cars[Index], CreateTransform.transform.position, CreateTransform.transform.rotation);
             InstantiateBE.transform.parent = CreateTransform.transform;
             this.Slider_Drift = GameObject.Find("SliderDrift").GetComponent<Slider>();
-            this.Slider_Speed = GameObject.Find("SliderSpeed").GetComponent<Slider>(); ;
+            this.Slider_Speed = GameObject.Find("SliderSpeed").GetComponent<Slider>();
             this.Slider_Power = GameObject.Find("SliderPower").GetComponent<Slider>();
             this.YoursMoney = GameObject.Find("YoursMoney").GetComponent<Text>();
             this.CarsMoney = GameObject.Find("Price").GetComponent<Text>();
@@ -173,7 +173,7 @@ public class GalleryManager : MonoBehaviour
     public void Buy()
     {
         // The money is taken here, before the confirm panel opens; No and Exit give it back.
-        if (UserInterface.Buy((decimal)this.InstantiateBE.GetComponent<Car>().Money))
+        if (UserInterface.Buy(this.InstantiateBE.GetComponent<Car>().Money))
         {
 
             this.BuyPanel.SetActive(true);

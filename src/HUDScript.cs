@@ -303,11 +303,9 @@ public class HUDScript : MonoBehaviour
         // meter freezes while paused.
         if (targetScript.hasEngine == true && Time.timeScale > 0) // Если есть двигатель и скорость не нулевая
         {
-            float rpm = 0; // Создаём переменную
-
             // Maps pitch from the timescaled min to max pitch onto 0..1: with min 1, max 3 and
             // pitch 2 at normal time, rpm is 0.5.
-            rpm = (targetScript.engine.pitch - targetScript.minPitch * Time.timeScale) / (targetScript.maxPitch * Time.timeScale - targetScript.minPitch * Time.timeScale); // Вычисляем обороты в зависимости от минимальной и максимальной скорости
+            float rpm = (targetScript.engine.pitch - targetScript.minPitch * Time.timeScale) / (targetScript.maxPitch * Time.timeScale - targetScript.minPitch * Time.timeScale); // Вычисляем обороты в зависимости от минимальной и максимальной скорости
 
             rpmMeter.renderer.material.SetFloat("_Cutoff", 1f - rpm);   // Отображаем значение
             rpmMeter.renderer.material.SetColor("_Color", new Color(rpm * 1.2f, Mathf.Max(1.2f - rpm, 0.2f) + 0.1f, 0.1f + timeSin * 0.1f * rpm, 1)); // Устанавливаем красно-жёлтый цвет для шкалы в зависимости от оборотов
@@ -315,10 +313,9 @@ public class HUDScript : MonoBehaviour
         #endregion
 
         #region other meters
-        float targetSpeed = 0;                                          // Создаём переменную скорости авто
         // On the ground the larger of forward and sideways speed is shown, so a sideways slide
         // still reads fast; in the air the whole velocity magnitude is used.
-        targetSpeed = targetScript.oneGrounded ? Mathf.Max(Mathf.Abs(targetScript.forwardSpeed), Mathf.Abs(targetScript.sideSpeed)) : targetScript.velMag; // Определяем скорость в зависимости от того, на земле ли авто
+        float targetSpeed = targetScript.oneGrounded ? Mathf.Max(Mathf.Abs(targetScript.forwardSpeed), Mathf.Abs(targetScript.sideSpeed)) : targetScript.velMag; // Определяем скорость в зависимости от того, на земле ли авто
         
         // Capped at 9999 so the number never outgrows four digits.
         speedometerText.text = Mathf.Min(9999, Mathf.Round(targetSpeed * speedUnit)).ToString(); // Спидометр (Макс 9.999 KM/h)
@@ -354,7 +351,7 @@ Mathf.Round(Mathf.Max(targetScript.airDistance, targetScript.airHeight) * distUn
         }
         else if (targetScript.crashing && stuntIndicate == "Jump: ")
         {
-            stuntScoreText.text = ManagerBase<LanguageManager>.Instance["crashed", false]; // Оттображаем текст что мы разбились
+            stuntScoreText.text = LanguageManager.Instance["crashed", false]; // Оттображаем текст что мы разбились
         }
 
         if (stuntScoreShadow0 != null && stuntScoreShadow1 != null && stuntScoreShadow2 != null && stuntScoreShadow3 != null)
@@ -407,9 +404,9 @@ Mathf.Round(Mathf.Max(targetScript.airDistance, targetScript.airHeight) * distUn
             stuntScoreShadowSmall3.localPosition = new Vector3(stuntScoreShadowSmall3.localPosition.x, 0.012f * scaleDiffY, stuntScoreShadowSmall3.localPosition.z);
         }
 
-        totalScoreText.text = ManagerBase<LanguageManager>.Instance["money", false] + " : " + targetScript.score.ToString("n0"); // Отображение очков (общее кол-во)
+        totalScoreText.text = LanguageManager.Instance["money", false] + " : " + targetScript.score.ToString("n0"); // Отображение очков (общее кол-во)
         // The chain multiplier is appended only for dual-boost types with a chain above zero.
-        tempScoreText.text = ManagerBase<LanguageManager>.Instance["stunt", false] + " : " + targetScript.tempScore.ToString("n0") + ((targetScript.boostType == 1 || targetScript.boostType == 3) && targetScript.boostChain > 0 ? " x " + targetScript.boostChain.ToString("n0") : string.Empty); // Отображение трюкнутых очков
+        tempScoreText.text = LanguageManager.Instance["stunt", false] + " : " + targetScript.tempScore.ToString("n0") + ((targetScript.boostType == 1 || targetScript.boostType == 3) && targetScript.boostChain > 0 ? " x " + targetScript.boostChain.ToString("n0") : string.Empty); // Отображение трюкнутых очков
 
         if (totalScoreShadow0 != null && totalScoreShadow1 != null && totalScoreShadow2 != null && totalScoreShadow3 != null)
         {

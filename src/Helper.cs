@@ -57,17 +57,14 @@ public static class Helper
     {
         // Adds group separators and two decimals, e.g. 1234567 gives "1,234,567.00" in an English
         // culture.
-        string test = string.Format("{0:#,##0.00}", money);
-        return test;
+        return string.Format("{0:#,##0.00}", money);
     }
     public static string ToMoney(this string _money)
     {
         // Throws on text that is not a whole number.
         int money = int.Parse(_money);
 
-        string test = string.Format("{0:#,##0.00}", money);
-        return test;
-
+        return string.Format("{0:#,##0.00}", money);
     }
     public static Sprite ToSprite(this Texture2D texture)
     {

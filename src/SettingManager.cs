@@ -6,16 +6,16 @@ public class SettingManager : MonoBehaviour
     {
         // The flag follows the pack's current language; each switch re-reads it so the icon stays
         // in step.
-        GameObject.Find("Flag").GetComponent<Image>().sprite = ManagerBase<LanguageManager>.Instance.CurrentPack.GetCurrentLanguage().Icon.ToSprite();
+        GameObject.Find("Flag").GetComponent<Image>().sprite = LanguageManager.Instance.CurrentPack.GetCurrentLanguage().Icon.ToSprite();
     }
     public void PreviousLanguage()
     {
-        ManagerBase<LanguageManager>.Instance.Previous();
-        GameObject.Find("Flag").GetComponent<Image>().sprite = ManagerBase<LanguageManager>.Instance.CurrentPack.GetCurrentLanguage().Icon.ToSprite();
+        LanguageManager.Instance.Previous();
+        GameObject.Find("Flag").GetComponent<Image>().sprite = LanguageManager.Instance.CurrentPack.GetCurrentLanguage().Icon.ToSprite();
     }
     public void NextLanguage()
     {
-        ManagerBase<LanguageManager>.Instance.Next();
-        GameObject.Find("Flag").GetComponent<Image>().sprite = ManagerBase<LanguageManager>.Instance.CurrentPack.GetCurrentLanguage().Icon.ToSprite();
+        LanguageManager.Instance.Next();
+        GameObject.Find("Flag").GetComponent<Image>().sprite = LanguageManager.Instance.CurrentPack.GetCurrentLanguage().Icon.ToSprite();
     }
 }

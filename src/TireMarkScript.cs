@@ -47,7 +47,6 @@ public class TireMarkScript : MonoBehaviour
 		if (timer <= 0f)
 		{
 			alph = 0f;
-			col = new Color[meshFil.mesh.colors.Length];
 			col = meshFil.mesh.colors;
 			for (int i = 0; i < col.Length; i++)
 			{
@@ -64,7 +63,7 @@ public class TireMarkScript : MonoBehaviour
 		// Destroys only once the timer has run out and the most opaque vertex has reached zero.
 		if (alph <= 0f && done)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

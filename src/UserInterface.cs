@@ -115,7 +115,7 @@ public class UserInterface : MonoBehaviour
             {
                 // Once saved, the stored list is returned as is, even if CarSize has since
                 // changed.
-                return PlayerPrefs.GetString("HasObject").ToString().Split(new char[] { ',' });
+                return PlayerPrefs.GetString("HasObject").Split(new char[] { ',' });
             }
             else
             {

@@ -31,7 +31,7 @@ public class Waypoint : MonoBehaviour
             this.audio.Play();
             var next = Player.GetComponent<WaypointFinder>().Points.SingleOrDefault(t => t.gameObject.name == (baseName + "(" + nextIndex.ToString()));
             next.GetComponent<MeshRenderer>().enabled = true;
-            Player.GetComponent<WaypointFinder>().LastNearest = Player.GetComponent<WaypointFinder>().Nearest == null ? null : Player.GetComponent<WaypointFinder>().Nearest;
+            Player.GetComponent<WaypointFinder>().LastNearest = Player.GetComponent<WaypointFinder>().Nearest;
             Player.GetComponent<WaypointFinder>().Nearest = next;
             gameObject.GetComponent<MeshRenderer>().enabled = false;
         }
