@@ -516,7 +516,7 @@ public class CameraManager : MonoBehaviour
     /// Rebuilds Modifications for one part category on the car most recently added under
     /// "DynamicPlatform".
     /// </summary>
-    public void SelectedActivator(string ex, string _types, int x)
+    public void SelectedActivator(string imageName, string suffix, int slot)
     {
         oneTime = true;
         SelectedCar = GameObject.Find("DynamicPlatform");
@@ -524,7 +524,7 @@ public class CameraManager : MonoBehaviour
         PanelIndex = 0;
         Modifications.Clear();
         // Reads the static index, already set by the caller. View 3, the wheels, reads parts from
-        // the first grandchild of slot x instead of looking them up by name.
+        // the first grandchild of that slot instead of looking them up by name.
         if (index != 3)
         {
             foreach (GameObject panel in HPanel)
@@ -532,7 +532,7 @@ public class CameraManager : MonoBehaviour
                 Destroy(panel);
             }
             HPanel.Clear();
-            for (int child = 0; child < SelectedCar.transform.GetChild(x).childCount; child++)
+            for (int child = 0; child < SelectedCar.transform.GetChild(slot).childCount; child++)
             {
                 // Part names are numbered from 1, so child 0 maps to suffix 1.
                 int number = child + 1;
@@ -540,10 +540,10 @@ public class CameraManager : MonoBehaviour
                 {
                     // Every numbered part has to exist in the scene, or GameObject.Find returns
                     // null and this fails.
-                    PanelBuyName.GetComponent<Text>().text = GameObject.Find(SelectedCar.name + _types + number.ToString()).GetComponent<Modification>().Name;
-                    PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(GameObject.Find(SelectedCar.name + _types + number.ToString()).GetComponent<Modification>().Price);
+                    PanelBuyName.GetComponent<Text>().text = GameObject.Find(SelectedCar.name + suffix + number.ToString()).GetComponent<Modification>().Name;
+                    PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(GameObject.Find(SelectedCar.name + suffix + number.ToString()).GetComponent<Modification>().Price);
                 }
-                string objectName = SelectedCar.name + _types + number.ToString();
+                string objectName = SelectedCar.name + suffix + number.ToString();
                 Modifications.Add(GameObject.Find(objectName).GetComponent<Modification>());
             }
         }
@@ -554,14 +554,14 @@ public class CameraManager : MonoBehaviour
                 Destroy(panel);
             }
             HPanel.Clear();
-            for (int child = 0; child < SelectedCar.transform.GetChild(x).GetChild(0).childCount; child++)
+            for (int child = 0; child < SelectedCar.transform.GetChild(slot).GetChild(0).childCount; child++)
             {
                 if (child == 0)
                 {
-                    PanelBuyName.GetComponent<Text>().text = SelectedCar.transform.GetChild(x).GetChild(0).GetChild(child).GetComponent<Modification>().Name;
-                    PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(SelectedCar.transform.GetChild(x).GetChild(0).GetChild(child).GetComponent<Modification>().Price);
+                    PanelBuyName.GetComponent<Text>().text = SelectedCar.transform.GetChild(slot).GetChild(0).GetChild(child).GetComponent<Modification>().Name;
+                    PanelBuyPrice.GetComponent<Text>().text = Helper.ToMoney(SelectedCar.transform.GetChild(slot).GetChild(0).GetChild(child).GetComponent<Modification>().Price);
                 }
-                Modifications.Add(SelectedCar.transform.GetChild(x).GetChild(0).GetChild(child).GetComponent<Modification>());
+                Modifications.Add(SelectedCar.transform.GetChild(slot).GetChild(0).GetChild(child).GetComponent<Modification>());
             }
         }
     }

@@ -240,15 +240,15 @@ public class GalleryManager : MonoBehaviour
         LeftArrow.SetEnabled(false);
         RightArrow.SetEnabled(false);
 
-        var a = GameObject.Find("ab_yourmoney").GetComponent<Text>();
-        var b = GameObject.Find("ab_carmoney").GetComponent<Text>();
-        var c = GameObject.Find("ab_changed").GetComponent<Text>();
+        var yourMoneyText = GameObject.Find("ab_yourmoney").GetComponent<Text>();
+        var carMoneyText = GameObject.Find("ab_carmoney").GetComponent<Text>();
+        var changedText = GameObject.Find("ab_changed").GetComponent<Text>();
 
         // Adds the price back to the current money to show the amount before buying, e.g. 500 left
         // + 1500 price shows 2,000.00$.
-        a.text = Helper.ToMoney((int)UserInterface.GetMoneyDecimal() + InstantiateBE.GetComponent<Car>().Money) + "$";
-        b.text = InstantiateBE.GetComponent<Car>().GetMoney();
-        c.text = UserInterface.GetMoney();
+        yourMoneyText.text = Helper.ToMoney((int)UserInterface.GetMoneyDecimal() + InstantiateBE.GetComponent<Car>().Money) + "$";
+        carMoneyText.text = InstantiateBE.GetComponent<Car>().GetMoney();
+        changedText.text = UserInterface.GetMoney();
 
     }
     public void Contiune()

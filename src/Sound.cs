@@ -37,13 +37,13 @@ public class Sound : MonoBehaviour
     }
     public void Chang()
     {
-        o = GameObject.FindWithTag("SliderMusic");
-        if(o)
+        musicSlider = GameObject.FindWithTag("SliderMusic");
+        if(musicSlider)
         {
-            o.GetComponent<Slider>().value = UserInterface.SoundVolume;
+            musicSlider.GetComponent<Slider>().value = UserInterface.SoundVolume;
         }
     }
-    GameObject SoundPlay, o;
+    GameObject SoundPlay, musicSlider;
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.F5))
@@ -60,9 +60,9 @@ public class Sound : MonoBehaviour
         // it is fixed low and not saved.
         if (Application.loadedLevelName != "Map1" && Application.loadedLevelName != "Map2")
         {
-            if (o)
+            if (musicSlider)
             {
-                soundvolume = o.GetComponent<Slider>().value;
+                soundvolume = musicSlider.GetComponent<Slider>().value;
                 GetComponent<AudioSource>().volume = soundvolume;
                 UserInterface.SoundVolume = soundvolume;
             }

@@ -88,23 +88,23 @@ public class UserInterface : MonoBehaviour
         {
             Array.Resize(ref having, number + 1);
         }
-        string R = string.Empty;
+        string hasList = string.Empty;
         for (int i = 0; i < having.Length; i++)
         {
             if (i == number)
             {
-                R += "1";
+                hasList += "1";
             }
             else
             {
-                R += having[i] ?? "0";
+                hasList += having[i] ?? "0";
             }
             if (i != having.Length - 1)
             {
-                R += ",";
+                hasList += ",";
             }
         }
-        PlayerPrefs.SetString("HasObject", R);
+        PlayerPrefs.SetString("HasObject", hasList);
     }
 
     public static string[] HavingObject

@@ -3,7 +3,7 @@ using UnityEngine;
 using Example;
 using Xunit;
 
-// Jobs 16-19 in the Demo scene: ground ahead to z = 100, spikes at z = 58..62, water behind the spawn point.
+// The Demo scene: ground ahead to z = 100, spikes at z = 58..62, water behind the spawn point.
 public class DemoTests : Play
 {
     static VehicleParent Car { get { return GameObject.FindWithTag("Player").GetComponent<VehicleParent>(); } }
